@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Uniduino
+{
+    public class ArduinoBase : MonoBehaviour
+    {
+    }
+}
