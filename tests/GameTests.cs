@@ -139,7 +139,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TheLevelPlacesTheLightsAndEndsAfterThirtySeconds()
+    public void TheLevelPlacesTheLightsScoresAMatchOnceAndEndsAfterThirtySeconds()
     {
         var game = Play(1, false);
         var clue = game.clue.GetComponent<Renderer>().material;
@@ -155,6 +155,18 @@ public class GameTests
         Assert.Equal("Time Left: 29.9", manager.timerText.text);
         Assert.Equal("Score: 0", manager.scoreText.text);
 
+        clue.color = Colour(game.crystal);
+        game.Frame("");
+        game.Frame("");
+        Assert.Equal("Score: 1", manager.scoreText.text);
+        game.Frame("");
+        Assert.Equal("Score: 1", manager.scoreText.text);
+        clue.color = Color.white;
+        game.Frame("");
+        clue.color = Colour(game.crystal);
+        game.Frame("");
+        game.Frame("");
+        Assert.Equal("Score: 2", manager.scoreText.text);
 
         for (int i = 0; i < 280; i++) game.Frame("");
         Assert.Null(Application.loadedLevelName);
@@ -182,5 +194,9 @@ public class GameTests
         var check = game.crystal.GetComponent<objColor2>();
         Assert.Equal((true, true, false), (objColor2.redIsFound, objColor2.greenIsFound, objColor2.blueIsFound));
         Assert.Equal((Color.red, Color.green, Color.gray), (check.fred.color, check.fgreen.color, check.fblue.color));
+        game.clue.GetComponent<Renderer>().material.color = Color.white;
+        game.Frame("");
+        game.Frame("");
+        Assert.Equal("Score: 1", game.level.GetComponent<LevelManager>().scoreText.text);
     }
 }

@@ -21,6 +21,7 @@ public class LevelManager : MonoBehaviour
     private float maxZ;
     private float timeLeft = 30f;
     private int score = 0;
+    private bool matched = false;
 
     // Use this for initialization
     void Start()
@@ -65,5 +66,11 @@ public class LevelManager : MonoBehaviour
             state = PlayerState.playing;
             score++;
         }
+        bool match = crystal.GetComponent<objColor>() != null
+            ? objColor.redIsFound && objColor.greenIsFound && objColor.blueIsFound
+            : objColor2.redIsFound && objColor2.greenIsFound && objColor2.blueIsFound;
+        if (match && !matched)
+            state = PlayerState.scored;
+        matched = match;
     }
 }
