@@ -114,6 +114,7 @@ public class Game
 
     public string Report()
     {
+        var manager = level.GetComponent<LevelManager>();
         dynamic mixer = scene == 1 ? player.GetComponent<colorScript>() : player.GetComponent<colorScript2>();
         var found = scene == 1
             ? new[] { objColor.redIsFound, objColor.greenIsFound, objColor.blueIsFound }
@@ -122,11 +123,10 @@ public class Game
         return $"player {player.transform.position} | mix ({mixer.r:F2}, {mixer.g:F2}, {mixer.b:F2})" +
             $" | crystal {Colour(crystal)} | clue {Colour(clue)} | found {string.Join(" ", found)} |{leds}" +
             $" rays {redlight.GetComponent<redScript>().redVal} {greenlight.GetComponent<greenScript>().greenVal}" +
-            $" {bluelight.GetComponent<blueScript>().blueVal} | {level.GetComponent<LevelManager>().timerText.text}" +
-            $" | {level.GetComponent<LevelManager>().scoreText.text}";
+            $" {bluelight.GetComponent<blueScript>().blueVal} | {manager.timerText.text} | {manager.scoreText.text}";
     }
 
-    static Color Colour(GameObject o) => o.GetComponent<Renderer>().material.color;
+    public static Color Colour(GameObject o) => o.GetComponent<Renderer>().material.color;
 
     public static void Main(string[] args)
     {

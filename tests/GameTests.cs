@@ -25,8 +25,6 @@ public class GameTests
         game.bluelight.transform.position = blue;
     }
 
-    static Color Colour(GameObject o) => o.GetComponent<Renderer>().material.color;
-
     [Fact]
     public void ArrowKeysDriveTheUfoWhileHeld()
     {
@@ -87,10 +85,10 @@ public class GameTests
         PlaceLights(game, new Vector3(-10, 0, 0), new Vector3(0, 0, 0), new Vector3(10, 0, 0));
         game.player.transform.position = game.redlight.transform.position;
         game.Frame("");
-        Assert.Equal((new Color(.2f, 0, 0), new Color(.2f, 0, 0)), (Colour(game.redlight), Colour(game.crystal)));
+        Assert.Equal((new Color(.2f, 0, 0), new Color(.2f, 0, 0)), (Game.Colour(game.redlight), Game.Colour(game.crystal)));
         game.player.transform.position = game.greenlight.transform.position;
         game.Frame("");
-        Assert.Equal((new Color(0, .1f, 0), new Color(.2f, .1f, 0)), (Colour(game.greenlight), Colour(game.crystal)));
+        Assert.Equal((new Color(0, .1f, 0), new Color(.2f, .1f, 0)), (Game.Colour(game.greenlight), Game.Colour(game.crystal)));
     }
 
     [Fact]
@@ -120,7 +118,7 @@ public class GameTests
         for (int i = 0; i < 200; i++)
         {
             game.clue.SendMessage("Start");
-            var c = Colour(game.clue);
+            var c = Game.Colour(game.clue);
             seen.UnionWith(new[] { c.r, c.g, c.b });
         }
         Assert.Equal(Enumerable.Range(0, 11).Select(i => i / 10f).ToHashSet(), seen);
@@ -155,7 +153,7 @@ public class GameTests
         Assert.Equal("Time Left: 29.9", manager.timerText.text);
         Assert.Equal("Score: 0", manager.scoreText.text);
 
-        clue.color = Colour(game.crystal);
+        clue.color = Game.Colour(game.crystal);
         game.Frame("");
         game.Frame("");
         Assert.Equal("Score: 1", manager.scoreText.text);
@@ -163,7 +161,7 @@ public class GameTests
         Assert.Equal("Score: 1", manager.scoreText.text);
         clue.color = Color.white;
         game.Frame("");
-        clue.color = Colour(game.crystal);
+        clue.color = Game.Colour(game.crystal);
         game.Frame("");
         game.Frame("");
         Assert.Equal("Score: 2", manager.scoreText.text);
