@@ -41,6 +41,14 @@ public class GameTests
         Assert.Equal(-.5f, ufo.speedSideways);
         game.Frame("-left");
         Assert.Equal(0f, ufo.speedSideways);
+
+        // Turned to face +x, "up" drives it along +x.
+        game = Play(1, false);
+        var east = new GameObject("East") { transform = { position = new Vector3(1, 0, -6) } };
+        game.player.transform.LookAt(east.transform);
+        game.Frame("up");
+        Assert.True(game.player.transform.position.x > 0);
+        Assert.Equal(-6f, game.player.transform.position.z, 3);
     }
 
     [Fact]

@@ -89,7 +89,7 @@ public class ufoController : MonoBehaviour {
             speedSideways = (pinValueA1 - 512f)/ 512f;
 
         }
-        moveDirection = (transform.forward * speedForward) + (transform.right * speedSideways);
+        moveDirection = (Vector3.forward * speedForward) + (Vector3.right * speedSideways);
         moveDirection = transform.TransformDirection(moveDirection);
     }
 
