@@ -92,7 +92,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 position;
-        public Vector3 forward { get; private set; } = new Vector3(0, 0, 1);
+        public Vector3 forward { get; private set; } = Vector3.forward;
         public Vector3 right => new Vector3(forward.z, 0, -forward.x).normalized;
         public void LookAt(Transform target) => forward = (target.position - position).normalized;
         public Vector3 TransformDirection(Vector3 v) => right * v.x + new Vector3(0, v.y, 0) + forward * v.z;
