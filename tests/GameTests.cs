@@ -1,4 +1,4 @@
-// One test a job of the game, each through the scene that the start builds and frames as it plays them.
+// One test for each thing the game does, each through the scene that the start builds and frames as it plays them.
 // The scripts keep static state, so the tests run one at a time.
 using System.Collections.Generic;
 using System.Linq;
